@@ -1,0 +1,188 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Drives one pitch run: waits ballWaitTime with a countdown, lets the ball fly, marks the crossing
+/// point, then offers a restart after endWaitTime.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public float ballWaitTime;
+    public int endWaitTime;
+
+    public Ball ball;
+    public GameObject dupBall;
+    public GameObject strikeZone;
+    public TextMeshProUGUI tmp;
+    public Button restartButton;
+    private PitchData pitchData;
+
+    private float ballWaitingFor;
+
+    private Vector3 ballEndPos;
+
+    private float endedFor;
+
+    private bool isRunning = false;
+
+    /// <summary>
+    /// Also called by the restart button, so every field the run uses is reset here before the ball
+    /// is set up again.
+    /// </summary>
+    public void RunProgram()
+    {
+        isRunning = true;
+        ballWaitingFor = 0;
+        endedFor = 0;
+        dupBall.SetActive(false);
+        restartButton.gameObject.SetActive(false);
+        restartButton.GetComponentInChildren<TextMeshProUGUI>().text = "Restart";
+        tmp.enabled = true;
+
+        // Parse float values into instances of Vector3 (usable in Unity)
+        float topFt = FtToM(pitchData.StrikeZoneTop);
+        float botFt = FtToM(pitchData.StrikeZoneBot);
+        // Zone height in metres, such as (3.43 - 1.53) ft / 3.28084 ≈ 0.58 m; centring at bot plus
+        // half the height keeps the box's edges on the measured top and bottom.
+        float newScaleYFt = topFt - botFt;
+
+        Transform strikeZoneTransform = strikeZone.GetComponent<MeshRenderer>().transform;
+        Vector3 strikeZoneScaleOld = strikeZoneTransform.localScale;
+        Vector3 strikeZoneScale = new(strikeZoneScaleOld.x, newScaleYFt, strikeZoneScaleOld.z);
+
+        strikeZoneTransform.localScale = strikeZoneScale;
+
+        Vector3 strikeZonePosOld = strikeZoneTransform.position;
+        strikeZoneTransform.position = new Vector3(strikeZonePosOld.x, botFt + (newScaleYFt / 2), strikeZonePosOld.z);
+
+        float x50_ft = FtToM(pitchData.X50);
+        float z50_ft = FtToM(pitchData.Z50);
+        float y50_ft = FtToM(pitchData.Y50);
+        // Data axes map to Unity ones by swapping: data z (height) becomes Unity y, data y
+        // (distance to plate) becomes Unity z.
+        Vector3 s50 = new(x50_ft, z50_ft, y50_ft);
+
+        float vx50_ft = FtToM(pitchData.Vx50);
+        float vz50_ft = FtToM(pitchData.Vz50);
+        float vy50_ft = FtToM(pitchData.Vy50);
+        Vector3 v50 = new(vx50_ft, vz50_ft, vy50_ft);
+
+        float ax50_ft = FtToM(pitchData.Ax50);
+        float az50_ft = FtToM(pitchData.Az50);
+        float ay50_ft = FtToM(pitchData.Ay50);
+        Vector3 a50 = new(ax50_ft, az50_ft, ay50_ft);
+
+        // Release sits Extension feet in front of the 60.5 ft mark, e.g. 60.5 - 6.72 ≈ 53.78 ft,
+        // farther out than the 50 ft point the data is measured at.
+        float y50_adjusted_ft = FtToM(60.5f - pitchData.Extension);
+
+        // 0 = 0.5 * a * t ^ 2 + v * t + (p - y50)
+        float a = 0.5f * a50.z;
+        float b = v50.z;
+        float c = s50.z - y50_adjusted_ft;
+
+        float dis = b * b - 4 * a * c;
+
+        float t_;
+        if (dis < 0)
+        {
+            t_ = Mathf.Infinity;
+        }
+        else
+        {
+            // With the ball moving toward the plate, the root comes out negative, stepping time
+            // back from the 50 ft point to release.
+            t_ = (-b - Mathf.Sqrt(dis)) / (2 * a);
+        }
+
+        float x0_ = s50.x + v50.x * t_ + 0.5f * a50.x * t_ * t_;
+        float y0_ = s50.y + v50.y * t_ + 0.5f * a50.y * t_ * t_;
+
+        Vector3 s0 = new(x0_, y0_, y50_adjusted_ft);
+        // Velocity and position are carried back to release under the same constant acceleration.
+        Vector3 v0 = v50 + a50 * t_;
+        Vector3 a0 = a50;
+
+        float endX_ft = FtToM(pitchData.X0);
+        float endZ_ft = FtToM(pitchData.Z0);
+        // Plate crossing is taken at a fixed distance from the plate origin.
+        float endY_ft = FtToM(1.417f);
+        Vector3 ballEnd = new(endX_ft, endZ_ft, endY_ft);
+        ballEndPos = ballEnd;
+
+        ball.S0 = s0;
+        ball.V0 = v0;
+        ball.A = a0;
+        ball.Sf = ballEnd;
+        ball.SpinDirection = pitchData.SpinDirection;
+
+        ball.GetComponent<Rigidbody>().position = s0;
+        ball.Restart();
+        // Kept disabled so FixedUpdate does not move the ball during the countdown; Update enables
+        // it.
+        ball.enabled = false;
+    }
+
+    void Awake()
+    {
+        var args = System.Environment.GetCommandLineArgs();
+        pitchData = new PitchData(args, 1);
+    }
+
+    void Update()
+    {
+        if (!isRunning)
+        {
+            return;
+        }
+
+        ballWaitingFor += Time.deltaTime;
+
+        float timeRemaining = ballWaitTime - ballWaitingFor;
+
+        // Once the countdown ends this branch runs every frame until endWaitTime is passed, so the
+        // countdown text only shows before the pitch.
+        if (ballWaitingFor >= ballWaitTime && endedFor <= endWaitTime)
+        {
+            ball.enabled = true;
+            tmp.enabled = false;
+            restartButton.gameObject.SetActive(false);
+        }
+        else
+        {
+            tmp.text = $"{timeRemaining:0.00}";
+            return;
+        }
+
+        // Ball still short of the strike zone's z plane; the end timer starts only after it
+        // crosses.
+        if (ball.transform.position.z > strikeZone.transform.position.z)
+        {
+            return;
+        }
+
+        // Places the marker once, at the target crossing point rather than the ball's actual
+        // position.
+        if (!dupBall.activeSelf)
+        {
+            dupBall.SetActive(true);
+            dupBall.transform.position = ballEndPos;
+        }
+
+        endedFor += Time.deltaTime;
+
+        if (endedFor > endWaitTime)
+        {
+            restartButton.gameObject.SetActive(true);
+            isRunning = false;
+        }
+    }
+
+    private static float FtToM(float ft)
+    {
+        return ft / 3.28084f;
+    }
+
+    private static readonly int Color1 = Shader.PropertyToID("_Color");
+}
