@@ -1,0 +1,19 @@
+using Xunit;
+
+/// <summary>
+/// Job 1: reading a pitch from the command line.
+/// </summary>
+public class PitchDataTests
+{
+    [Fact]
+    public void ReadsValuesByPositionAfterTheProgramPathAndDefaultsEachMissingOrUnparsableOne()
+    {
+        var pitch = new PitchData(new[] { "9", "3.5", "oops", "2.5" }, 1);
+
+        Assert.Equal(3.5f, pitch.StrikeZoneTop);
+        Assert.Equal(1.5298227f, pitch.StrikeZoneBot);
+        Assert.Equal(2.5f, pitch.Ax50);
+        Assert.Equal(25.071642f, pitch.Ay50);
+        Assert.Equal(6.7237906f, pitch.Extension);
+    }
+}
