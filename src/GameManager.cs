@@ -36,8 +36,8 @@ public class GameManager : MonoBehaviour
         ballWaitingFor = 0;
         endedFor = 0;
         dupBall.SetActive(false);
-        restartButton.gameObject.SetActive(false);
         restartButton.GetComponentInChildren<TextMeshProUGUI>().text = "Restart";
+        restartButton.gameObject.SetActive(false);
         tmp.enabled = true;
 
         // Parse float values into instances of Vector3 (usable in Unity)
