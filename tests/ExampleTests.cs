@@ -105,7 +105,6 @@ public class ExampleTests
         var presses = new List<Press>();
         foreach (string line in output.Result.Split('\n').Select(line => line.TrimEnd('\r')))
         {
-            Match frame = FrameLine.Match(line);
             if (line.StartsWith("Press: "))
             {
                 presses.Add(new Press { Label = line["Press: ".Length..] });
@@ -116,7 +115,7 @@ public class ExampleTests
                 presses[^1].ZoneScale = ParseVector(vectors[0].Value);
                 presses[^1].ZonePosition = ParseVector(vectors[1].Value);
             }
-            else if (frame.Success)
+            else if (FrameLine.Match(line) is { Success: true } frame)
             {
                 string marker = frame.Groups["marker"].Value;
                 presses[^1].Frames.Add(new Frame(
