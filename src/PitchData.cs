@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -79,9 +80,8 @@ public class PitchData
 
         try
         {
-            // Convert.ChangeType parses using the current culture, so decimal separators follow
-            // the machine's locale.
-            var result = (T)Convert.ChangeType(_args[argPos], typeof(T));
+            // The invariant culture reads a dot as the decimal separator whatever the machine's locale.
+            var result = (T)Convert.ChangeType(_args[argPos], typeof(T), CultureInfo.InvariantCulture);
 
             Debug.Log($"User argument at index {index} found with value '{result}.");
             Console.WriteLine($"User argument at index {index} found with value '{result}.");

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 /// <summary>
@@ -15,5 +16,20 @@ public class PitchDataTests
         Assert.Equal(2.5f, pitch.Ax50);
         Assert.Equal(25.071642f, pitch.Ay50);
         Assert.Equal(6.7237906f, pitch.Extension);
+    }
+
+    [Fact]
+    public void ReadsADotAsTheDecimalSeparatorOnACommaDecimalLocale()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(3.43f, new PitchData(new[] { "9", "3.43" }, 1).StrikeZoneTop);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }
