@@ -49,29 +49,16 @@ public class GameManager : MonoBehaviour
 
         Transform strikeZoneTransform = strikeZone.GetComponent<MeshRenderer>().transform;
         Vector3 strikeZoneScaleOld = strikeZoneTransform.localScale;
-        Vector3 strikeZoneScale = new(strikeZoneScaleOld.x, newScaleYFt, strikeZoneScaleOld.z);
-
-        strikeZoneTransform.localScale = strikeZoneScale;
+        strikeZoneTransform.localScale = new Vector3(strikeZoneScaleOld.x, newScaleYFt, strikeZoneScaleOld.z);
 
         Vector3 strikeZonePosOld = strikeZoneTransform.position;
         strikeZoneTransform.position = new Vector3(strikeZonePosOld.x, botFt + (newScaleYFt / 2), strikeZonePosOld.z);
 
-        float x50_ft = FtToM(pitchData.X50);
-        float z50_ft = FtToM(pitchData.Z50);
-        float y50_ft = FtToM(pitchData.Y50);
         // Data axes map to Unity ones by swapping: data z (height) becomes Unity y, data y
         // (distance to plate) becomes Unity z.
-        Vector3 s50 = new(x50_ft, z50_ft, y50_ft);
-
-        float vx50_ft = FtToM(pitchData.Vx50);
-        float vz50_ft = FtToM(pitchData.Vz50);
-        float vy50_ft = FtToM(pitchData.Vy50);
-        Vector3 v50 = new(vx50_ft, vz50_ft, vy50_ft);
-
-        float ax50_ft = FtToM(pitchData.Ax50);
-        float az50_ft = FtToM(pitchData.Az50);
-        float ay50_ft = FtToM(pitchData.Ay50);
-        Vector3 a50 = new(ax50_ft, az50_ft, ay50_ft);
+        Vector3 s50 = new(FtToM(pitchData.X50), FtToM(pitchData.Z50), FtToM(pitchData.Y50));
+        Vector3 v50 = new(FtToM(pitchData.Vx50), FtToM(pitchData.Vz50), FtToM(pitchData.Vy50));
+        Vector3 a50 = new(FtToM(pitchData.Ax50), FtToM(pitchData.Az50), FtToM(pitchData.Ay50));
 
         // Release sits Extension feet in front of the 60.5 ft mark, e.g. 60.5 - 6.72 ≈ 53.78 ft,
         // farther out than the 50 ft point the data is measured at.
@@ -102,19 +89,14 @@ public class GameManager : MonoBehaviour
         Vector3 s0 = new(x0_, y0_, y50_adjusted_ft);
         // Velocity and position are carried back to release under the same constant acceleration.
         Vector3 v0 = v50 + a50 * t_;
-        Vector3 a0 = a50;
 
-        float endX_ft = FtToM(pitchData.X0);
-        float endZ_ft = FtToM(pitchData.Z0);
         // Plate crossing is taken at a fixed distance from the plate origin.
-        float endY_ft = FtToM(1.417f);
-        Vector3 ballEnd = new(endX_ft, endZ_ft, endY_ft);
-        ballEndPos = ballEnd;
+        ballEndPos = new(FtToM(pitchData.X0), FtToM(pitchData.Z0), FtToM(1.417f));
 
         ball.S0 = s0;
         ball.V0 = v0;
-        ball.A = a0;
-        ball.Sf = ballEnd;
+        ball.A = a50;
+        ball.Sf = ballEndPos;
         ball.SpinDirection = pitchData.SpinDirection;
 
         ball.GetComponent<Rigidbody>().position = s0;
