@@ -41,18 +41,18 @@ public class GameManager : MonoBehaviour
         tmp.enabled = true;
 
         // Parse float values into instances of Vector3 (usable in Unity)
-        float topFt = FtToM(pitchData.StrikeZoneTop);
-        float botFt = FtToM(pitchData.StrikeZoneBot);
+        float top = FtToM(pitchData.StrikeZoneTop);
+        float bot = FtToM(pitchData.StrikeZoneBot);
         // Zone height in metres, such as (3.43 - 1.53) ft / 3.28084 ≈ 0.58 m; centring at bot plus
         // half the height keeps the box's edges on the measured top and bottom.
-        float newScaleYFt = topFt - botFt;
+        float newScaleY = top - bot;
 
         Transform strikeZoneTransform = strikeZone.GetComponent<MeshRenderer>().transform;
         Vector3 strikeZoneScaleOld = strikeZoneTransform.localScale;
-        strikeZoneTransform.localScale = new Vector3(strikeZoneScaleOld.x, newScaleYFt, strikeZoneScaleOld.z);
+        strikeZoneTransform.localScale = new Vector3(strikeZoneScaleOld.x, newScaleY, strikeZoneScaleOld.z);
 
         Vector3 strikeZonePosOld = strikeZoneTransform.position;
-        strikeZoneTransform.position = new Vector3(strikeZonePosOld.x, botFt + (newScaleYFt / 2), strikeZonePosOld.z);
+        strikeZoneTransform.position = new Vector3(strikeZonePosOld.x, bot + (newScaleY / 2), strikeZonePosOld.z);
 
         // Data axes map to Unity ones by swapping: data z (height) becomes Unity y, data y
         // (distance to plate) becomes Unity z.
@@ -62,33 +62,33 @@ public class GameManager : MonoBehaviour
 
         // Release sits Extension feet in front of the 60.5 ft mark, e.g. 60.5 - 6.72 ≈ 53.78 ft,
         // farther out than the 50 ft point the data is measured at.
-        float y50_adjusted_ft = FtToM(60.5f - pitchData.Extension);
+        float z0 = FtToM(60.5f - pitchData.Extension);
 
         // 0 = 0.5 * a * t ^ 2 + v * t + (p - y50)
         float a = 0.5f * a50.z;
         float b = v50.z;
-        float c = s50.z - y50_adjusted_ft;
+        float c = s50.z - z0;
 
-        float dis = b * b - 4 * a * c;
+        float discriminant = b * b - 4 * a * c;
 
-        float t_;
-        if (dis < 0)
+        float t;
+        if (discriminant < 0)
         {
-            t_ = Mathf.Infinity;
+            t = Mathf.Infinity;
         }
         else
         {
             // With the ball moving toward the plate, the root comes out negative, stepping time
             // back from the 50 ft point to release.
-            t_ = (-b - Mathf.Sqrt(dis)) / (2 * a);
+            t = (-b - Mathf.Sqrt(discriminant)) / (2 * a);
         }
 
-        float x0_ = s50.x + v50.x * t_ + 0.5f * a50.x * t_ * t_;
-        float y0_ = s50.y + v50.y * t_ + 0.5f * a50.y * t_ * t_;
+        float x0 = s50.x + v50.x * t + 0.5f * a50.x * t * t;
+        float y0 = s50.y + v50.y * t + 0.5f * a50.y * t * t;
 
-        Vector3 s0 = new(x0_, y0_, y50_adjusted_ft);
+        Vector3 s0 = new(x0, y0, z0);
         // Velocity and position are carried back to release under the same constant acceleration.
-        Vector3 v0 = v50 + a50 * t_;
+        Vector3 v0 = v50 + a50 * t;
 
         // Plate crossing is taken at a fixed distance from the plate origin.
         ballEndPos = new(FtToM(pitchData.X0), FtToM(pitchData.Z0), FtToM(1.417f));
