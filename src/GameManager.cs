@@ -166,5 +166,5 @@ public class GameManager : MonoBehaviour
         return ft / 3.28084f;
     }
 
-    private static readonly int Color1 = Shader.PropertyToID("_Color");
+    private static readonly int ColorPropertyId = Shader.PropertyToID("_Color");
 }
