@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 4: the ball's flight, run through the stand-in engine's frames.
+/// The ball's flight, run through the stand-in engine's frames.
 /// </summary>
 public class BallTests
 {

@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 2, 3, 5 and 6: the example's scene run as a user starts it, with a pitch on its command line.
+/// The example's scene run as a user starts it, with a pitch on its command line.
 /// </summary>
 public class ExampleTests
 {

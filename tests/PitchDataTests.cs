@@ -2,7 +2,7 @@ using System.Globalization;
 using Xunit;
 
 /// <summary>
-/// Job 1: reading a pitch from the command line.
+/// Reading a pitch from the command line.
 /// </summary>
 public class PitchDataTests
 {
