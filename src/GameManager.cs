@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
         // farther out than the 50 ft point the data is measured at.
         float z0 = FtToM(60.5f - pitchData.Extension);
 
-        // 0 = 0.5 * a * t ^ 2 + v * t + (p - y50)
+        // 0 = 0.5 * a * t ^ 2 + v * t + (s50.z - z0)
         float a = 0.5f * a50.z;
         float b = v50.z;
         float c = s50.z - z0;
